@@ -1,0 +1,37 @@
+using System;
+using System.IO;
+using System.Linq;
+using CommonProject;
+using StartupProject;
+using Xunit;
+
+namespace StartupProject.Tests
+{
+    public class StartupTests
+    {
+        [Fact]
+        public void MainRunsEveryTaskByOrderThenWaitsForEnter()
+        {
+            var output = new StringWriter();
+            Console.SetOut(output);
+            Console.SetIn(new StringReader(Environment.NewLine));
+
+            typeof(TypeDetector).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
+
+            Assert.Equal(
+                new[] { "This message is from ANOTHER project!", "This message is from STARTUP project!" },
+                output.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
+        }
+
+        [Fact]
+        public void DetectClassesOfTypeFindsTheTasksButNotTheInterface()
+        {
+            // By name: AnotherProject is not referenced here, so it comes only from the folder.
+            var names = new TypeDetector().DetectClassesOfType(typeof(IStartTask)).Select(t => t.FullName).ToList();
+
+            Assert.Contains("AnotherProject.AnotherStartTask", names);
+            Assert.Contains("StartupProject.StartupStartTask", names);
+            Assert.DoesNotContain("CommonProject.IStartTask", names);
+        }
+    }
+}
