@@ -44,9 +44,9 @@ namespace StartupProject
                         // the whole assembly rather than stopping the scan.
                         foreach (Type theType in assembly.GetTypes())
                         {
-                            // Interfaces are skipped, but abstract classes pass this test and
-                            // would fail later in Activator.CreateInstance.
-                            if (((theType.IsInterface == false) && (type.IsGenericTypeDefinition == false)) &&
+                            // Abstract types (interfaces too) and open generic types are skipped:
+                            // Activator.CreateInstance cannot create them.
+                            if (((theType.IsAbstract == false) && (theType.IsGenericTypeDefinition == false)) &&
                                 type.IsAssignableFrom(theType))
                             {
                                 types.Add(theType);

@@ -33,5 +33,27 @@ namespace StartupProject.Tests
             Assert.Contains("StartupProject.StartupStartTask", names);
             Assert.DoesNotContain("CommonProject.IStartTask", names);
         }
+
+        [Fact]
+        public void DetectClassesOfTypeSkipsAbstractAndOpenGenericClasses()
+        {
+            Assert.Equal(new[] { typeof(ConcreteDetected) }, new TypeDetector().DetectClassesOfType(typeof(DetectedBase)));
+        }
+    }
+
+    public abstract class DetectedBase
+    {
+    }
+
+    public abstract class AbstractDetected : DetectedBase
+    {
+    }
+
+    public class GenericDetected<T> : DetectedBase
+    {
+    }
+
+    public class ConcreteDetected : DetectedBase
+    {
     }
 }
