@@ -81,12 +81,19 @@ namespace StartupProject
 
             foreach (var file in Directory.GetFiles(currentPath, "*.dll"))
             {
-                // Reads only the assembly identity from the file, without loading it.
-                var name = AssemblyName.GetAssemblyName(file).FullName;
+                // A DLL that is not a .NET assembly, such as a native library, is skipped.
+                try
+                {
+                    // Reads only the assembly identity from the file, without loading it.
+                    var name = AssemblyName.GetAssemblyName(file).FullName;
 
-                // Matching on FullName avoids loading a second copy of an assembly the domain
-                // already holds.
-                if (!loadedAssemblies.Contains(name)) assemblies.Add(Assembly.LoadFile(file));
+                    // Matching on FullName avoids loading a second copy of an assembly the domain
+                    // already holds.
+                    if (!loadedAssemblies.Contains(name)) assemblies.Add(Assembly.LoadFile(file));
+                }
+                catch (BadImageFormatException)
+                {
+                }
             }
 
             return assemblies;

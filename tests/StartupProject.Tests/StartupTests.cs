@@ -26,8 +26,12 @@ namespace StartupProject.Tests
         [Fact]
         public void DetectClassesOfTypeFindsTheTasksButNotTheInterface()
         {
+            // A file that is not a .NET assembly, as a native DLL, lies in the folder too.
+            var nativeDll = Path.Combine(AppContext.BaseDirectory, "Native.dll");
+            File.WriteAllText(nativeDll, "not a .NET assembly");
             // By name: AnotherProject is not referenced here, so it comes only from the folder.
             var names = new TypeDetector().DetectClassesOfType(typeof(IStartTask)).Select(t => t.FullName).ToList();
+            File.Delete(nativeDll);
 
             Assert.Contains("AnotherProject.AnotherStartTask", names);
             Assert.Contains("StartupProject.StartupStartTask", names);
