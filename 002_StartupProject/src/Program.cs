@@ -13,9 +13,9 @@ namespace StartupProject
         /// </summary>
         static void Main(string[] args)
         {
-            TypeDetector type = new TypeDetector();
+            TypeDetector typeDetector = new TypeDetector();
 
-            var classes = type.DetectClassesOfType(typeof(IStartTask)).ToList();
+            var classes = typeDetector.DetectClassesOfType(typeof(IStartTask)).ToList();
 
             var startTasks = new List<IStartTask>();
 
