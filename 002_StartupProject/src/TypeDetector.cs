@@ -46,7 +46,7 @@ namespace StartupProject
                         {
                             // Abstract types (interfaces too) and open generic types are skipped:
                             // Activator.CreateInstance cannot create them.
-                            if (((theType.IsAbstract == false) && (theType.IsGenericTypeDefinition == false)) &&
+                            if (!theType.IsAbstract && !theType.IsGenericTypeDefinition &&
                                 type.IsAssignableFrom(theType))
                             {
                                 types.Add(theType);
