@@ -27,7 +27,7 @@ namespace StartupProject
 
             // OrderBy is a stable sort, so tasks with equal Order keep the order in which they
             // were detected.
-            startTasks = startTasks.AsQueryable().OrderBy(t => t.Order).ToList();
+            startTasks = startTasks.OrderBy(t => t.Order).ToList();
 
             foreach (var startTask in startTasks)
             {
